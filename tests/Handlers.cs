@@ -74,11 +74,11 @@ namespace Albatross.ServerSide.Tests {
         public readonly List<string> Log = new List<string>();
 
         protected override void OnProcessing(Request[] requests) {
-            Log.Add("processing " + requests.Length);
+            Log.Add("processing " + requests?.Length);
         }
 
         protected override void OnProcessed(Request[] requests, List<Response> results) {
-            Log.Add("processed " + results.Count);
+            Log.Add("processed " + results?.Count);
         }
     }
 }

@@ -34,6 +34,13 @@ namespace Albatross.ServerSide.Tests {
         }
 
         [Fact]
+        public void NullBatchGivesNullAfterTheHooks() {
+            var processor = new HookedProcessor();
+            Assert.Null(processor.Process(null));
+            Assert.Equal(new[] { "processing ", "processed " }, processor.Log);
+        }
+
+        [Fact]
         public void OpenGenericRequestReachesItsHandler() {
             Assert.Equal(new[] { "Int32 5" }, Texts(new RequestProcessor().Process(new GenericRequest<int> { Value = 5 })));
         }

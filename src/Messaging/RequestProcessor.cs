@@ -27,7 +27,7 @@ namespace Albatross.ServerSide.Messaging {
             OnProcessing(requests);
             var responses = ProcessCore(requests);
             OnProcessed(requests, responses);
-            return responses.ToArray();
+            return responses?.ToArray();
         }
 
         protected virtual void OnProcessed(Albatross.Common.Messaging.Request[] requests, List<Response> results) {
