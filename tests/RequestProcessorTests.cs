@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Albatross.ServerSide.Tests {
-    public class RequestProcessorTests {
+    public partial class RequestProcessorTests {
         static RequestProcessorTests() {
             ComponentRegistration.RegisterRequestHandlersFrom(typeof(RequestProcessorTests).Assembly);
         }
