@@ -12,6 +12,10 @@ namespace Albatross.Common.WCF {
         Response[] Process(params DotNetRequest[] requests);
     }
 
+    /// <summary>
+    /// The same operations as IWcfRequestProcessor, declared again: Mono's WCF overflows its stack
+    /// on a service contract that inherits another.
+    /// </summary>
     [ServiceContract]
     public interface IWcfRequestProcessorForDotNetClient : IDisposable {
         [OperationContract]
