@@ -19,6 +19,11 @@ namespace Albatross.ServerSide.Tests {
 
     public class EchoHandler : RequestHandler<EchoRequest> {
         public static readonly List<string> Log = new List<string>();
+        public static WeakReference Last;
+
+        public EchoHandler() {
+            Last = new WeakReference(this);
+        }
 
         public override void OnHandling(EchoRequest request) {
             Log.Add("handling " + request.Text);

@@ -46,10 +46,14 @@ namespace Albatross.ServerSide.Tests {
         }
 
         [Fact]
-        public void HandlerRunsOnHandlingBeforeHandleAndIsDisposedAfter() {
+        public void HandlerRunsOnHandlingBeforeHandleAndIsDisposedAndReleasedAfter() {
             EchoHandler.Log.Clear();
             new RequestProcessor().Process(new EchoRequest { Text = "x" });
             Assert.Equal(new[] { "handling x", "handle x", "disposed" }, EchoHandler.Log);
+            // Nothing, the container included, keeps the handler once it has run.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.False(EchoHandler.Last.IsAlive);
         }
 
         [Fact]

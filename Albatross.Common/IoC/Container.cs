@@ -16,5 +16,12 @@ namespace Albatross.Common.IoC {
         public static object Resolve(Type service) {
             return _Container.Resolve(service);
         }
+
+        /// <summary>
+        /// Lets the container forget a transient it resolved, and disposes it.
+        /// </summary>
+        public static void Release(object instance) {
+            _Container.Release(instance);
+        }
     }
 }

@@ -61,9 +61,13 @@ namespace Albatross.ServerSide.Messaging {
 
         protected virtual Response ResolveHandler(Request request) {
             // The container is keyed by the request's runtime type (see ComponentRegistration).
-            // The handler is disposed once it has run, whether it succeeded or failed.
-            using (var handler = (IRequestHandler)Albatross.Common.IoC.Container.Resolve(request.GetType())) {
+            // The handler is released, which disposes it, once it has run, whether it succeeded or
+            // failed.
+            var handler = (IRequestHandler)Albatross.Common.IoC.Container.Resolve(request.GetType());
+            try {
                 return ExecuteHandler(request, handler);
+            } finally {
+                Albatross.Common.IoC.Container.Release(handler);
             }
         }
 
