@@ -95,7 +95,7 @@ namespace Albatross.ServerSide.Messaging {
         /// </summary>
         protected virtual Response OnException(Exception ex) {
             if (ex.GetType() == typeof(AlbatrossException)) {
-                return GenerateErrorResponseForClient(((AlbatrossException)ex).Message, ((AlbatrossException)ex).Code);
+                return GenerateErrorResponseForClient(ex.Message, ((AlbatrossException)ex).Code);
             }
 
             if (ex.GetType() == typeof(ComponentNotFoundException)) {
