@@ -28,7 +28,7 @@ namespace Albatross.ServerSide {
         }
 
         private static void Register(params IRegistration[] registrations) {
-            Albatross.Common.IoC.Container.Register(registrations);
+            Container.Register(registrations);
         }
     }
 }

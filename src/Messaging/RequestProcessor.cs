@@ -30,7 +30,7 @@ namespace Albatross.ServerSide.Messaging {
             return responses?.ToArray();
         }
 
-        protected virtual void OnProcessed(Albatross.Common.Messaging.Request[] requests, List<Response> results) {
+        protected virtual void OnProcessed(Request[] requests, List<Response> results) {
         }
 
         /// <summary>
@@ -56,18 +56,18 @@ namespace Albatross.ServerSide.Messaging {
             return responses;
         }
 
-        protected virtual void OnProcessing(Albatross.Common.Messaging.Request[] requests) {
+        protected virtual void OnProcessing(Request[] requests) {
         }
 
         protected virtual Response ResolveHandler(Request request) {
             // The container is keyed by the request's runtime type (see ComponentRegistration).
             // The handler is released, which disposes it, once it has run, whether it succeeded or
             // failed.
-            var handler = (IRequestHandler)Albatross.Common.IoC.Container.Resolve(request.GetType());
+            var handler = (IRequestHandler)Container.Resolve(request.GetType());
             try {
                 return ExecuteHandler(request, handler);
             } finally {
-                Albatross.Common.IoC.Container.Release(handler);
+                Container.Release(handler);
             }
         }
 
